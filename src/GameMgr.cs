@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GameMgr
+{
+    List<Line> gameLinwList = new List<Line>();
+}
