@@ -238,7 +238,7 @@ public class CardManager : MonoBehaviour
         else if (gametime > GameDefind.NormalGameTime && gametime <= GameDefind.NormalGameTime + GameDefind.DifficultGameTime)//自定义分 开启普通坑人模式
         {
             FiveLineOutCardDeal();
-            if (PlayerTime > GameDefind.NormalGameTime + GameDefind.DifficultGameTime)
+            if (gametime > GameDefind.NormalGameTime + GameDefind.DifficultGameTime)
             {
                 PlayerTime = 0;
             }

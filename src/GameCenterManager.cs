@@ -35,6 +35,7 @@ public class GameCenterManager
             info.LeaderboardId = LeaderboardId[i];
             boardInfos.Add(info);
         }
+        Social.localUser.Authenticate(HandleAuthenticated);
     }
     public class BoardInfo
     {
@@ -185,6 +186,10 @@ public class GameCenterManager
 
         if (!Social.localUser.authenticated)
             uploadScoreCallback(false);
+        else if (id == LeaderboardId[0])
+            Social.ReportScore(Score, id, HandleScoreReported0);
+        else
+            Social.ReportScore(Score, id, HandleScoreReported1);
     }
     /// <summary>
     /// 上报分数后的回调

@@ -595,10 +595,10 @@ public class GameSave
         }
         set
         {
-            // Only the day of month is compared with today's. A value carrying today's day number
+            // Only the day of month is compared with the stored login's. A value on the same day
             // is ignored, and neither the stored time nor the rate count changes. Otherwise the
             // daily prompt count resets to 0 before the new time is stored.
-            if (System.DateTime.Now.Day != value.Day)
+            if (LastLoginGameTime.Day != value.Day)
             {
                 lastLoginGameTime = value;
                 TodayDisplayRateCount = 0;

@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Rules under the board: the save through PlayerPrefs, the draws, the daily count.</summary>
+public class RuleTests
+{
+    [Fact]
+    public void BoardSaveRoundTripsThroughPlayerPrefsPerMode()
+    {
+        Play.Fresh();
+        var board = new List<List<int>> { new List<int> { 2, 4 }, new List<int>(), new List<int> { 1024 } };
+        GameSave.Instance().SetSave(board, GameMode.FiveLine);
+        Play.Fresh(keepPrefs: true);
+        Assert.Equal(board, GameSave.Instance().GetSave(GameMode.FiveLine));
+        Assert.Empty(GameSave.Instance().GetSave(GameMode.FourLine));
+    }
+
+    static CardManager Cards()
+    {
+        Play.Fresh();
+        return new GameObject("GameManager").AddComponent<CardManager>();
+    }
+
+    [Fact]
+    public void DrawWeightsShiftTowardTheSmallerCards()
+    {
+        CardManager cards = Cards();
+        UnityEngine.Random.InitState(3);
+        int first = cards.GetAppearNum();
+        int index = cards.Card_num.IndexOf(first);
+        var expected = Enumerable.Range(0, 6).Select(i =>
+            40 * (i + 1) + (i < index ? (i + 1) * 2 : i == 5 ? 0 : -(5 - i) * 2)).ToList();
+        Assert.Equal(expected, cards.Card_pro);
+        for (int i = 0; i < 200; i++)
+            Assert.Contains(cards.GetAppearNum(), cards.Card_num);
+    }
+
+    [Fact]
+    public void HardDrawsOnlyInTheirWindowAndWithoutTheSmallestBottomCard()
+    {
+        CardManager cards = Cards();
+        Table.Instance().NowGameMode = GameMode.FiveLine;
+        cards.EachLineLastCard.AddRange(new[] { 16, 4, 32 });
+        cards.PlayerTime = 3 * 60;
+        Assert.False(cards.Is_OpenKenRen());
+        cards.PlayerTime = 6 * 60 + 1;
+        for (int i = 0; i < 200; i++)
+            Assert.NotEqual(4, cards.GetAppearNum());
+        Assert.Equal(4, cards.notoutcard);
+        cards.PlayerTime = 8 * 60;
+        Assert.False(cards.Is_OpenKenRen());
+        Assert.Equal(0, cards.PlayerTime);
+    }
+
+    [Fact]
+    public void ANewDayResetsTheDailyRateCount()
+    {
+        Play.Fresh();
+        GameSave save = GameSave.Instance();
+        save.LastLoginGameTime = DateTime.Now.AddDays(-1);
+        save.TodayDisplayRateCount = 3;
+        save.LastLoginGameTime = DateTime.Now;
+        Assert.Equal(0, save.TodayDisplayRateCount);
+        save.TodayDisplayRateCount = 2;
+        save.LastLoginGameTime = DateTime.Now;
+        Assert.Equal(2, save.TodayDisplayRateCount);
+    }
+}
