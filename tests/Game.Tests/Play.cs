@@ -53,6 +53,16 @@ static class Play
         Host.Wait(0.5f);
     }
 
+    /// <summary>The new-card row that a seed deals on an empty board of the mode.</summary>
+    public static int[] RowOf(GameMode mode, int seed)
+    {
+        Fresh();
+        Board(mode, seed);
+        int[] row = Row();
+        Fresh();
+        return row;
+    }
+
     public static GameObject Find(string path)
     {
         GameObject go = Host.Find(path);
