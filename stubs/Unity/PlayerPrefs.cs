@@ -2,7 +2,6 @@
 // The values live in a plain-text file: path from the environment variable PLAYERPREFS, by default
 // playerprefs.txt in the current folder. One entry a line, `type key=value`:
 //   int GetLevel=2
-//   float Volume=0.5
 //   string CardSave5={"Count":5,...}
 // In strings, \ is written \\ and a line break \n (\r for a carriage return). The file is read at the first
 // access and written whole by Save.
@@ -16,7 +15,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        // Values are int, float or string; a key holds one type, as in Unity (a Get of another type gives the default).
+        // Values are int or string; a key holds one type, as in Unity (a Get of another type gives the default).
         private static Dictionary<string, object> values;
         private static string path;
 
@@ -24,17 +23,9 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static void SetInt(string key, int value) { Values[key] = value; }
 
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static void SetFloat(string key, float value) { Values[key] = value; }
-
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) { Values[key] = value ?? ""; }
-
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-
-        public static void DeleteAll() { Values.Clear(); }
 
         /// <summary>Writes every entry to the file (through a temporary file, so a crash leaves the old one whole).</summary>
         public static void Save()
@@ -45,7 +36,6 @@ namespace UnityEngine
                 switch (pair.Value)
                 {
                     case int i: sb.Append("int ").Append(pair.Key).Append('=').Append(i.ToString(CultureInfo.InvariantCulture)); break;
-                    case float f: sb.Append("float ").Append(pair.Key).Append('=').Append(f.ToString("R", CultureInfo.InvariantCulture)); break;
                     case string s: sb.Append("string ").Append(pair.Key).Append('=').Append(Escape(s)); break;
                 }
                 sb.Append('\n');
@@ -98,7 +88,6 @@ namespace UnityEngine
                 string text = line.Substring(eq + 1);
                 if (type == "string") values[key] = Unescape(text);
                 else if (type == "int" && int.TryParse(text.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) values[key] = i;
-                else if (type == "float" && float.TryParse(text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) values[key] = f;
                 else Debug.LogWarning("PlayerPrefs: skipped line: " + line);
             }
         }

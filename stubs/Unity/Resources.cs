@@ -113,7 +113,7 @@ namespace UnityEngine
                         args = token.Substring(open + 1, token.Length - open - 2);
                     }
                     object target;
-                    if (typeName == "RectTransform" || typeName == "Transform")
+                    if (typeName == "RectTransform")
                     {
                         target = g.rectTransform;
                     }
@@ -139,7 +139,7 @@ namespace UnityEngine
 
             foreach (Reference r in references)
             {
-                string path = r.Path.StartsWith("./", StringComparison.Ordinal) ? r.Path.Substring(2) : r.Path;
+                string path = r.Path;
                 Transform t = path == "." ? root.rectTransform : root.rectTransform.Find(path);
                 if (t == null || path.Length == 0) throw Error(file, r.Line, "no object at path " + r.Path);
                 object value;
@@ -213,16 +213,6 @@ namespace UnityEngine
                 {
                     float[] v = Floats(text, 2, 3);
                     return new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0f);
-                }
-                if (type == typeof(Color))
-                {
-                    float[] v = Floats(text, 3, 4);
-                    return new Color(v[0], v[1], v[2], v.Length > 3 ? v[3] : 1f);
-                }
-                if (type == typeof(AnimationCurve))
-                {
-                    float[] v = Floats(text, 4, 4);
-                    return AnimationCurve.Linear(v[0], v[1], v[2], v[3]);
                 }
             }
             catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException || e is InvalidCastException)

@@ -112,11 +112,6 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 point) { return position + point; }
 
-        public int GetSiblingIndex()
-        {
-            return parentT != null ? SceneGraph.IndexOfRef(parentT.children, this) : SceneGraph.IndexOfRef(SceneGraph.roots, go);
-        }
-
         /// <summary>Moves this object among its siblings; the parent's components get OnTransformChildrenChanged.</summary>
         public void SetSiblingIndex(int index)
         {
@@ -129,8 +124,6 @@ namespace UnityEngine
         }
 
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         private static bool Move<T>(List<T> list, T item, int index) where T : class
         {
