@@ -13,6 +13,7 @@ public class BoardTests
     {
         Play.Fresh();
         Play.Board(GameMode.FiveLine, 1);
+        Assert.InRange(CardManager.instance.PlayerTime, 0.4f, 0.6f);
         int[] row = Play.Row();
         Play.DropOn(Line0);
         Assert.Equal(new[] { row[2] }, Play.Column(0));
@@ -57,7 +58,7 @@ public class BoardTests
     }
 
     [Fact]
-    public void A2048ClearsItsColumn()
+    public void A2048ClearsItsColumnAndTheScoreLevelsUp()
     {
         int v = Play.RowOf(GameMode.FiveLine, 2).Last();
         int[] column = Enumerable.Range(0, 11).Select(i => 1024 >> i).Where(n => n >= v).ToArray();
@@ -65,6 +66,10 @@ public class BoardTests
         Play.DropOn(Line0);
         Host.Wait(3);
         Assert.Empty(Play.Column(0));
+        Assert.EndsWith(" K", Play.Text("Canvas/UI_Game/Sorce"));
+        Assert.True(GameSave.Instance().GetLevel > 1);
+        Assert.Equal(GameSave.Instance().GetLevel.ToString(), Play.Text("Canvas/UI_Game/Level"));
+        Assert.True(GameSave.Instance().TodayDisplayRateCount > 0);
     }
 
     [Fact]
