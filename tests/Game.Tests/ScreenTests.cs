@@ -51,6 +51,17 @@ public class ScreenTests
             Assert.Empty(Play.Column(0));
     }
 
+    [Fact]
+    public void TheReviveScreenGoesOnToTheResults()
+    {
+        Play.Fresh();
+        Play.Start();
+        new StateMachine().StartStateMachine(new StateFuHuo());
+        Play.Click("Canvas/UI_FuHuo/Continue");
+        Assert.False(Play.Open("Canvas/UI_FuHuo"));
+        Assert.True(Play.Open("Canvas/UI_End"));
+    }
+
     class Screen : IState
     {
         public IState Next;
