@@ -14,18 +14,9 @@ namespace UnityEngine
         /// <summary>Calls every static [RuntimeInitializeOnLoadMethod] method of the game, then runs one frame.</summary>
         public static void Boot(Assembly game)
         {
-            Type[] types;
-            try
+            foreach (Type t in game.GetTypes())
             {
-                types = game.GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                types = e.Types;
-            }
-            foreach (Type t in types)
-            {
-                if (t == null || t.ContainsGenericParameters) continue;
+                if (t.ContainsGenericParameters) continue;
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute), false) || m.GetParameters().Length != 0) continue;
