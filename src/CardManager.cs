@@ -60,6 +60,11 @@ public class CardManager : MonoBehaviour
             }
         }
         //判断概率是否错误
+        // A draw list that lost or regained the excluded card needs new weights too.
+        if (Card_pro.Count != cards.Count)
+        {
+            returnbacknum = -1;
+        }
         for (int i = 0; i < Card_pro.Count; i++)
         {
             if (i <= Card_pro.Count - 2 && Card_pro[i] >= Card_pro[i + 1])

@@ -46,6 +46,8 @@ public class RuleTests
         cards.EachLineLastCard.AddRange(new[] { 16, 4, 32 });
         cards.PlayerTime = 3 * 60;
         Assert.False(cards.Is_OpenKenRen());
+        for (int i = 0; i < 200; i++)
+            Assert.Contains(cards.GetAppearNum(), cards.Card_num);
         cards.PlayerTime = 6 * 60 + 1;
         for (int i = 0; i < 200; i++)
             Assert.NotEqual(4, cards.GetAppearNum());
@@ -53,6 +55,8 @@ public class RuleTests
         cards.PlayerTime = 8 * 60;
         Assert.False(cards.Is_OpenKenRen());
         Assert.Equal(0, cards.PlayerTime);
+        for (int i = 0; i < 200; i++)
+            Assert.Contains(cards.GetAppearNum(), cards.Card_num);
     }
 
     [Fact]
