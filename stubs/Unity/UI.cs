@@ -16,7 +16,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
 
-
         public void Invoke()
         {
             foreach (UnityAction call in listeners.ToArray())
@@ -36,7 +35,6 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public Sprite sprite;
     }
 
     /// <summary>A click on it (enabled and active) invokes onClick.</summary>
