@@ -601,7 +601,8 @@ public class GameSave
             if (LastLoginGameTime.Day != value.Day)
             {
                 lastLoginGameTime = value;
-                TodayDisplayRateCount = 0;
+                todayDisplayRateCount = 0;
+                PlayerPrefs.SetInt("TodayDisplayRateCount", todayDisplayRateCount);
                 PlayerPrefs.SetString("LastLoginGameTime", lastLoginGameTime.ToString());
                 PlayerPrefs.Save();
             }

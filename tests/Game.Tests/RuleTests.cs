@@ -63,13 +63,16 @@ public class RuleTests
     public void ANewDayResetsTheDailyRateCount()
     {
         Play.Fresh();
-        GameSave save = GameSave.Instance();
-        save.LastLoginGameTime = DateTime.Now.AddDays(-1);
-        save.TodayDisplayRateCount = 3;
-        save.LastLoginGameTime = DateTime.Now;
-        Assert.Equal(0, save.TodayDisplayRateCount);
-        save.TodayDisplayRateCount = 2;
-        save.LastLoginGameTime = DateTime.Now;
-        Assert.Equal(2, save.TodayDisplayRateCount);
+        PlayerPrefs.SetString("LastLoginGameTime", DateTime.Now.AddDays(-1).ToString());
+        PlayerPrefs.SetInt("TodayDisplayRateCount", 4);
+        PlayerPrefs.Save();
+        Play.Fresh(keepPrefs: true);
+        Play.Start();
+        Assert.Equal(0, GameSave.Instance().TodayDisplayRateCount);
+        PlayerPrefs.SetInt("TodayDisplayRateCount", 2);
+        PlayerPrefs.Save();
+        Play.Fresh(keepPrefs: true);
+        Play.Start();
+        Assert.Equal(2, GameSave.Instance().TodayDisplayRateCount);
     }
 }
