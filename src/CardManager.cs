@@ -134,6 +134,7 @@ public class CardManager : MonoBehaviour
                                 Card_pro[j] = Card_pro[j] - (Card_pro.Count - 1 - j) * 2;
                             }
                         }
+                        break;
                     }
                     else if (i_rand >= Card_pro[i] && i_rand < Card_pro[i + 1])
                     {
@@ -155,6 +156,7 @@ public class CardManager : MonoBehaviour
                                 Card_pro[j] = Card_pro[j] - (Card_pro.Count - 1 - j) * 2;
                             }
                         }
+                        break;
                     }
                 }
                 else {

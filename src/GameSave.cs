@@ -199,7 +199,7 @@ public class GameSave
 
         set
         {
-            if (NowSorce_five != value)
+            if (GetNowSorce_five != value)
             {
                 NowSorce_five = value;
                 PlayerPrefs.SetInt("GetNowSorce_five", NowSorce_five);
@@ -219,7 +219,7 @@ public class GameSave
 
         set
         {
-            if (NowSorce_four != value)
+            if (GetNowSorce_four != value)
             {
                 NowSorce_four = value;
                 PlayerPrefs.SetInt("GetNowSorce_four", NowSorce_four);
@@ -595,10 +595,10 @@ public class GameSave
         }
         set
         {
-            // Only the day of month is compared with the stored login's. A value on the same day
-            // is ignored, and neither the stored time nor the rate count changes. Otherwise the
-            // daily prompt count resets to 0 before the new time is stored.
-            if (LastLoginGameTime.Day != value.Day)
+            // The date is compared with the stored login's. A value on the same day is ignored,
+            // and neither the stored time nor the rate count changes. Otherwise the daily prompt
+            // count resets to 0 before the new time is stored.
+            if (LastLoginGameTime.Date != value.Date)
             {
                 lastLoginGameTime = value;
                 todayDisplayRateCount = 0;

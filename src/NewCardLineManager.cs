@@ -65,6 +65,7 @@ public class NewCardLineManager : MonoBehaviour
     public void DestoryDaoShuDiErCardJB()
     {
         Transform card = transform.GetChild(transform.childCount - 2);
+        Destroy(card.gameObject);
         CreatNewCard();
     }
     /// <summary>

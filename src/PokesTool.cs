@@ -49,7 +49,7 @@ public static class PokesTool
         else if (gametime > GameDefind.NormalGameTime && gametime <= GameDefind.NormalGameTime + GameDefind.DifficultGameTime)//（GameDefind.DifficultGameTime自定义分） 开启普通坑人模式
         {
             FiveLineOutCardDeal();
-            if (PlayerTime > GameDefind.NormalGameTime + GameDefind.DifficultGameTime)
+            if (gametime > GameDefind.NormalGameTime + GameDefind.DifficultGameTime)
             {
                 PlayerTime = 0;
             }
@@ -87,6 +87,11 @@ public static class PokesTool
             }
         }
         //判断概率是否错误
+        // A draw list that lost or regained the excluded card needs new weights too.
+        if (Card_pro.Count != cards.Count)
+        {
+            returnbacknum = -1;
+        }
         for (int i = 0; i < Card_pro.Count; i++)
         {
             // Thresholds are cumulative and must rise strictly. Any tie or drop forces the full
@@ -166,6 +171,7 @@ public static class PokesTool
                                 Card_pro[j] = Card_pro[j] - (Card_pro.Count - 1 - j) * 2;
                             }
                         }
+                        break;
                     }
                     else if (i_rand >= Card_pro[i] && i_rand < Card_pro[i + 1])
                     {
@@ -187,6 +193,7 @@ public static class PokesTool
                                 Card_pro[j] = Card_pro[j] - (Card_pro.Count - 1 - j) * 2;
                             }
                         }
+                        break;
                     }
                 }
                 else

@@ -6,11 +6,14 @@ public class ReEventTrigger_TranshCanUse : EventTrigger {
 
     public override void OnDrop(PointerEventData eventData)
     {
-        // Reads PokesTool.MoveCard with no null check, so a drop with no card from NewCards
-        // throws.
+        // A drop with no card from NewCards (PokesTool.MoveCard is null) is ignored.
         UI_Game ui = GetComponentInParent<UI_Game>();
         Transform NewCards = GetComponentInParent<UI_Game>().transform.Find("NewCards");
         base.OnDrop(eventData);
+        if (PokesTool.MoveCard == null)
+        {
+            return;
+        }
         // Each discard uses up one bin drop.
         GetComponentInParent<UI_Game>().HowMangDropLefte--;
         transform.Find("HongKuang").gameObject.SetActive(false);

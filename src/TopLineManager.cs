@@ -200,10 +200,11 @@ public class TopLineManager : MonoBehaviour
     public void Is_GameOver()
     {
         bool is_juesheng = true;
-        for (int i = 1; i < GameInf.MAXLine+1; i++)
+        // Columns start at child 2, after the template and "xuxian".
+        for (int i = 2; i < GameInf.MAXLine+2; i++)
         {
             //如果牌全占满，则检测别的line是否有牌（不含line中背景）
-            if (transform.GetChild(i).childCount == 9)
+            if (transform.GetChild(i).Find("Cards").childCount == 9)
             {
                 is_juesheng = false;
                 break;

@@ -55,6 +55,8 @@ public class BoardTests
         Play.DropOn(Line0);
         Assert.Equal(Full(1024), Play.Column(0));
         Assert.Equal(card, Play.Playable());
+        Play.Find("Canvas/UI_Game/SetCards").GetComponent<TopLineManager>().Is_GameOver();
+        Assert.False(Play.Open("Canvas/UI_End"));
     }
 
     [Fact]

@@ -21,6 +21,8 @@ public class PropTests
         Assert.Equal("1", Play.Text(Bin + "/Text"));
         Assert.Equal(1, GameSave.Instance().GetHowMangDropCount_4);
         Assert.All(Enumerable.Range(0, 4), i => Assert.Empty(Play.Column(i)));
+        Host.Drag(Play.Find(Line0), Play.Find(Bin));
+        Assert.Equal("1", Play.Text(Bin + "/Text"));
     }
 
     [Fact]
@@ -54,6 +56,12 @@ public class PropTests
         Assert.True(Play.Open("Canvas/UI_Game/CanotCX"));
         Play.DropOn(Line0);
         Assert.False(Play.Open("Canvas/UI_Game/CheXiao"));
+        Transform cards = Play.Find("Canvas/UI_Game/NewCards").transform;
+        Transform second = cards.GetChild(cards.childCount - 2);
+        NewCardLineManager.instance.DestoryDaoShuDiErCardJB();
+        Host.Frame();
+        Assert.True(second == null);
+        Assert.Equal(GameInf.appearCardnum, Play.Row().Length);
     }
 
     /// <summary>A level-2 board where every deal may make a prop, with the first seed whose prop is `tools`.</summary>

@@ -16,6 +16,12 @@ public class RuleTests
         Play.Fresh(keepPrefs: true);
         Assert.Equal(board, GameSave.Instance().GetSave(GameMode.FiveLine));
         Assert.Empty(GameSave.Instance().GetSave(GameMode.FourLine));
+        // A score cleared in a new run before it is read is stored too.
+        GameSave.Instance().GetNowSorce_five = 300;
+        Play.Fresh(keepPrefs: true);
+        GameSave.Instance().GetNowSorce_five = 0;
+        Play.Fresh(keepPrefs: true);
+        Assert.Equal(0, GameSave.Instance().GetNowSorce_five);
     }
 
     static CardManager Cards()
@@ -60,6 +66,26 @@ public class RuleTests
     }
 
     [Fact]
+    public void PokesToolsDrawsShiftTheWeightsOnceAndKeepTheHardWindow()
+    {
+        Play.Fresh();
+        UnityEngine.Random.InitState(3);
+        for (int n = 0; n < 200; n++)
+        {
+            List<int> before = PokesTool.Card_pro.ToList();
+            int k = PokesTool.Card_num.IndexOf(PokesTool.GetAppearNum());
+            if (before.Count == 6 && before.Zip(before.Skip(1)).All(p => p.First < p.Second))
+                Assert.Equal(before.Select((t, j) => t + (j < k ? 2 * (j + 1) : -2 * (5 - j))), PokesTool.Card_pro);
+        }
+        Table.Instance().NowGameMode = GameMode.FiveLine;
+        PokesTool.EachLineLastCard.AddRange(new[] { 16, 4, 32 });
+        PokesTool.PlayerTime = 6 * 60 + 1;
+        for (int i = 0; i < 200; i++)
+            Assert.NotEqual(4, PokesTool.GetAppearNum());
+        Assert.Equal(6 * 60 + 1, PokesTool.PlayerTime);
+    }
+
+    [Fact]
     public void ANewDayResetsTheDailyRateCount()
     {
         Play.Fresh();
@@ -74,5 +100,10 @@ public class RuleTests
         Play.Fresh(keepPrefs: true);
         Play.Start();
         Assert.Equal(2, GameSave.Instance().TodayDisplayRateCount);
+        PlayerPrefs.SetString("LastLoginGameTime", DateTime.Now.AddYears(-1).ToString());
+        PlayerPrefs.Save();
+        Play.Fresh(keepPrefs: true);
+        Play.Start();
+        Assert.Equal(0, GameSave.Instance().TodayDisplayRateCount);
     }
 }
